@@ -64,10 +64,9 @@ namespace RecordService
         {
             try
             {
-                string ServiceName = String.Format("Win32_Service.Name='{0}'", strServiceName);
                 // The path is built from the name only; the constructor never yields null, so the
                 // check below always passes.
-                ManagementPath path = new ManagementPath(ServiceName);
+                ManagementPath path = new ManagementPath(String.Format("Win32_Service.Name='{0}'", strServiceName));
 
                 if (path != null)
                 {
